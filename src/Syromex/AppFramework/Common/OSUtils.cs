@@ -222,6 +222,26 @@ namespace Syromex.AppFramework.Common
 			public byte wReserved;
 		}
 
+		/// <summary>
+		/// The whole native layout, since GetNativeSystemInfo writes all of it.
+		/// wProcessorArchitecture is one of the PROCESSOR_ARCHITECTURE_* values.
+		/// </summary>
+		[StructLayout(LayoutKind.Sequential)]
+		public struct SYSTEM_INFO
+		{
+			public short wProcessorArchitecture;
+			public short wReserved;
+			public uint dwPageSize;
+			public IntPtr lpMinimumApplicationAddress;
+			public IntPtr lpMaximumApplicationAddress;
+			public UIntPtr dwActiveProcessorMask;
+			public uint dwNumberOfProcessors;
+			public uint dwProcessorType;
+			public uint dwAllocationGranularity;
+			public short wProcessorLevel;
+			public short wProcessorRevision;
+		}
+
 		#endregion
 	}
 }

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace WUL.Ctrls
+{
+    public interface IControl : IWin32Window
+    {
+        bool IsHandleCreated { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace WUL.Ctrls
+{
+    public interface IGControlContainerEvents
+    {
+    }
+}
