@@ -30,13 +30,17 @@ namespace ZALRELIN.DriverInstall
                 }
             }
 
+            int ret;
+
             using (Process process = Process.Start(startInfo))
             {
                 targetHandle = process.SafeHandle.DangerousGetHandle();
                 // The caller owns the handle now: the Process must not close it too.
                 process.SafeHandle.SetHandleAsInvalid();
-                return process.Id;
+                ret = process.Id;
             }
+
+            return ret;
         }
     }
 }
