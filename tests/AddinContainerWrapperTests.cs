@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using WUL.Ctrls;
 using WUL.GDI;
@@ -100,6 +101,7 @@ namespace ZALRELIN.Addins.Tests
             Assert.Equal(new Rectangle(0, 0, 200, 100), wrapper.Bounds);
             Assert.Equal(Color.Red, wrapper.ForeColor);
             Assert.Equal(Color.Blue, wrapper.BackColor);
+            Assert.Same(host.Font, wrapper.Font);
 
             Assert.True(wrapper.VisibleCore && wrapper.EnabledCore);
             host.Visible = false;
@@ -161,6 +163,13 @@ namespace ZALRELIN.Addins.Tests
                 Assert.Equal(new[] { "GetDC" }, host.Calls);
             }
             Assert.Equal(new[] { "GetDC", "ReleaseDC 42" }, host.Calls);
+
+            host.Calls.Clear();
+            using (Graphics graphics = wrapper.CreateGraphics())
+            {
+                graphics.FillRectangle(Brushes.Black, 0, 0, 1, 1);
+            }
+            Assert.Equal(host.Calls.Count(call => call == "GetDC"), host.Calls.Count(call => call.StartsWith("ReleaseDC")));
         }
 
         [Fact]

@@ -29,6 +29,12 @@ namespace ZALRELIN.Addins
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && containerFont != null)
+            {
+                containerFont.Dispose();
+                containerFont = null;
+            }
+
             base.Dispose(disposing);
         }
 
@@ -131,7 +137,7 @@ namespace ZALRELIN.Addins
         /// <summary>
         /// When the container's font is a transparent remoting proxy, a local Font is built from
         /// its name, size, style, unit, charset and vertical flag, then cached. Caching avoids a
-        /// cross-domain round trip on every read.
+        /// cross-domain round trip on every read. A font from the same domain is returned as is.
         /// </summary>
         public override Font Font
         {
@@ -139,9 +145,8 @@ namespace ZALRELIN.Addins
             {
                 Font font = containerFont;
 
-                // If the font is not a proxy, or building the copy throws, this getter returns
-                // null and the next read tries again. The setter writes only to the base font, so
-                // it never affects this cache.
+                // If building the copy throws, this getter returns null and the next read tries
+                // again. The setter writes only to the base font, so it never affects this cache.
                 if (font == null)
                 {
                     Font addinFont = ((IAddinControl)container).Font;
@@ -161,6 +166,8 @@ namespace ZALRELIN.Addins
                             Trace.Write(ex.ToString());
                         }
                     }
+                    else
+                        font = addinFont;
                 }
 
                 return font;
@@ -208,12 +215,12 @@ namespace ZALRELIN.Addins
         }
 
         /// <summary>
-        /// The device context comes from the container and is not released here. It stays tied to
-        /// whatever disposal the returned Graphics performs.
+        /// The Graphics draws on the container's window and gives its device context back when it
+        /// is disposed.
         /// </summary>
         public override Graphics CreateGraphics()
         {
-            return Graphics.FromHdc(((IAddinDeviceContext)container).GetDC());
+            return Graphics.FromHwnd(((IWin32Window)container).Handle);
         }
 
         IntPtr IGraphicContextControl.GetDC()

@@ -94,9 +94,11 @@ namespace Syromex.AppFramework.Common
 		{
 			get
 			{
-				WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent();
-				WindowsPrincipal principal = new WindowsPrincipal(currentIdentity);
-				return principal.IsInRole(WindowsBuiltInRole.Administrator);
+				using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
+				{
+					WindowsPrincipal principal = new WindowsPrincipal(currentIdentity);
+					return principal.IsInRole(WindowsBuiltInRole.Administrator);
+				}
 			}
 		}
 
