@@ -63,7 +63,7 @@ namespace ZALRELIN.Addins
         }
 
         [Obfuscation]
-        public bool IsAddinClient(string assemblyName, Type typeOfAddingClient)
+        public bool IsAddinClient(string assemblyName, Type typeOfAddinClient)
         {
             bool ret = false;
 
@@ -80,7 +80,7 @@ namespace ZALRELIN.Addins
                     // The match is done by interface GUID instead of type identity. This way an
                     // interface loaded in a different load context, or from a different copy of
                     // its assembly, still counts.
-                    Guid guid = typeOfAddingClient.GUID;
+                    Guid guid = typeOfAddinClient.GUID;
 
                     Type[] ifaces = type.GetInterfaces();
 
