@@ -279,11 +279,10 @@ namespace ZALRELIN.Addins
         /// </summary>
         void IGToolTipContainer.OnControlMouseEnter(IGToolTipControl enterControl)
         {
-            IGToolTipControl currentTipControl = this.currentTipControl;
             if (currentTipControl != enterControl)
             {
                 if (showToolTips == true)
-                    this.currentTipControl = enterControl;
+                    currentTipControl = enterControl;
             }
 
             IAddinToolTipContainer toolTipContainer = container as IAddinToolTipContainer;
