@@ -30,7 +30,7 @@ namespace ZALRELIN.Addins
 
             try
             {
-                IUpdateServices updateService = (IUpdateServices)new CoUpdateServices();
+                IUpdateServices updateService = new CoUpdateServices();
 
                 int procId;
                 IntPtr targetHandle;
