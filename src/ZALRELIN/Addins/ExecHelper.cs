@@ -102,8 +102,7 @@ namespace ZALRELIN.Addins
 
         /// <summary>
         /// Each branch wraps the handle so that it is disposed. NoWait still enters the empty using
-        /// block so the handle gets released; the true argument presumably gives the wrapper
-        /// ownership of it.
+        /// block so the handle gets released; the true argument gives the wrapper ownership of it.
         /// </summary>
         private static bool Wait(DriverInstall.ExecWait execWait, IntPtr targetHandle)
         {
